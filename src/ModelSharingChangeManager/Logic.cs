@@ -16,8 +16,8 @@ namespace ModelSharingChangeManager
         #region Static methods
 
         /// <summary>
-        /// Always returns true. File changes alone do not count as changes for the "no changes"
-        /// dialog.
+        /// Returns false when the "no changes" dialog is shown instead of the window. File changes
+        /// alone do not count as changes for that dialog.
         /// </summary>
         public static bool PerformChangeActions()
         {
@@ -44,7 +44,7 @@ namespace ModelSharingChangeManager
             {
                 Messages noChanges = new Messages();
                 noChanges.ShowNoChangesDialog();
-                return true;
+                return false;
             }
 
             ChangesForm myForm = new ChangesForm(physicalObjects, drawings, otherObjects, environmentData, optionsData, files, added, modified, modifiedmodified);

@@ -42,7 +42,10 @@ namespace ModelSharingChangeManager
 
             if (!ActiveDialog)
             {
-                Logic.PerformChangeActions();
+                if (!Logic.PerformChangeActions())
+                {
+                    return 0;
+                }
             }
             else
             {

@@ -1,6 +1,5 @@
 namespace SharingChangeManager
 {
-    using System.ComponentModel;
     using Tekla.Structures.Analysis;
     using Tekla.Structures.Model;
 
