@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using Tekla.Structures;
+using Tekla.Structures.Model;
 using Tekla.Structures.Model.UI;
 using Tekla.Structures.ModelInternal;
 
@@ -371,6 +372,22 @@ namespace ModelSharingChangeManager.Tests
                 Assert.Equal("Bauteile", model.Find<TabPage>("tabPagePhysicalObjects").Text);
                 Assert.Equal("Zustand", model.Find<DataGridView>("dataGridView1").Columns[0].HeaderText);
                 Assert.Equal(new[] { "Neu|Teil||p1" }, model.Rows("dataGridView1"));
+            }
+        }
+
+        [Fact]
+        public void LoadingAnotherModelClosesTheWindow()
+        {
+            using (TestModel model = new TestModel())
+            {
+                model.Objects(Part);
+                model.Changes("SharedObjects.xml", PartAdded);
+                model.Launch();
+
+                Model.Open(Directory.CreateDirectory(Path.Combine(model.Folder, "other")).FullName);
+
+                Assert.Null(model.Form);
+                Assert.False(ModelSharingChangeManagerPlugin.ActiveDialog);
             }
         }
     }
