@@ -151,6 +151,25 @@ namespace ModelSharingChangeManager
 			}
 		}
 
+        /// <summary>
+        /// Wired to DataBindingComplete: the grid recreates its rows when it is shown and on every
+        /// new filter, so the colors are set again each time.
+        /// </summary>
+        private void DataGridView1DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
+            // Color the rows that were created during populate
+            for (int i = 0; i < dataGridView1.RowCount; i++)
+            {
+                // Compares against localized text, so the cell must hold the translated status. A
+                // null cell value would throw here.
+                if (dataGridView1.Rows[i].Cells[Env.Localization.GetText("albl_Status")].Value.ToString() == Env.Localization.GetText("albl_OBJECT_INSERTED"))
+                {
+                    DataGridViewRow row = dataGridView1.Rows[i];
+                    row.DefaultCellStyle.BackColor = System.Drawing.Color.Red;
+                }
+            }
+        }
+
 		#endregion EventHandlers
 
 		#region Methods
@@ -207,19 +226,6 @@ namespace ModelSharingChangeManager
             {
                 dataGridView1.Sort(sortColumn, ListSortDirection.Ascending);
             }
-
-            // Color the rows that were created during populate
-            for (int i = 0; i < dataGridView1.RowCount; i++)
-            {
-                // Compares against localized text, so the cell must hold the translated status. A
-                // null cell value would throw here.
-                if (dataGridView1.Rows[i].Cells[Env.Localization.GetText("albl_Status")].Value.ToString() == Env.Localization.GetText("albl_OBJECT_INSERTED"))
-                {
-                    DataGridViewRow row = dataGridView1.Rows[i];
-                    row.DefaultCellStyle.BackColor = System.Drawing.Color.Red;
-                }
-            }
-
 
             dataGridView2.DataSource = drawings;
 			sortColumn = dataGridView2.Columns[Env.Localization.GetText("albl_Status")];
@@ -412,6 +418,7 @@ namespace ModelSharingChangeManager
             this.dataGridView1.Size = new Size(613, 241);
             this.dataGridView1.TabIndex = 0;
             this.dataGridView1.CellMouseUp += new DataGridViewCellMouseEventHandler(this.DataGridView1SelectionChanged);
+            this.dataGridView1.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.DataGridView1DataBindingComplete);
             // 
             // tabPageDrawings
             // 
@@ -839,7 +846,7 @@ namespace ModelSharingChangeManager
             if (gridTable != null && gridTable.Rows.Count > 0 && types != null && types.Count > 0)
             {
                 // Both parts are wrapped in parentheses so each OR list stays grouped, e.g.
-                // (Type='A' OR Type='B') AND (Status='X' OR Status='Y').
+                // ([Type]='A' OR [Type]='B') AND ([Status]='X' OR [Status]='Y').
                 gridTable.DefaultView.RowFilter = "(" + GetOrFilter("albl_Type", types) + ") AND (" + gridTable.DefaultView.RowFilter + ")";
             }
         }
@@ -860,8 +867,9 @@ namespace ModelSharingChangeManager
             {
                 if (filter != string.Empty) filter += " OR ";
                 // Values are translated too, so they match the text stored in the cells. Two
-                // values give "Col='a' OR Col='b'"; an empty list gives an empty string.
-                filter += (parameter + "='" + Env.Localization.GetText(showStatus) + "'");
+                // values give "[Col]='a' OR [Col]='b'"; an empty list gives an empty string. The
+                // name is bracketed and the value quoted, so spaces and apostrophes stay literal.
+                filter += ("[" + parameter.Replace(@"\", @"\\").Replace("]", @"\]") + "]='" + Env.Localization.GetText(showStatus).Replace("'", "''") + "'");
             }
             return filter;
         }

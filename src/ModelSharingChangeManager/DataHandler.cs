@@ -332,7 +332,7 @@ namespace ModelSharingChangeManager
                                             wildcardAccurateCurrentFile = "*.*";
                                         }
                                     }
-                                    else if (excludedFile2.Contains("*."))
+                                    else if (excludedFile2.Contains("*.") && !excludedFile2.Contains(".*."))
                                     {
                                         // For example, "a\b\c.txt" becomes "a\b*.txt".
                                         string name = file;
@@ -348,7 +348,7 @@ namespace ModelSharingChangeManager
                                         name = name.Remove(0, name.LastIndexOf("."));
                                         wildcardAccurateCurrentFile += "*" + name;
                                     }
-                                    else if (excludedFile2.Contains(".*"))
+                                    else if (excludedFile2.Contains(".*") && !excludedFile2.Contains(".*."))
                                     {
                                         // For example, "a\b\c.txt" becomes "a\bc.*".
                                         string name = file;
@@ -372,8 +372,8 @@ namespace ModelSharingChangeManager
                                             firstHalf = file.Remove(0, file.LastIndexOf("\\") + 1);
                                         }
 
-                                        firstHalf = firstHalf.Remove(firstHalf.IndexOf(".") + 1);
                                         string secondHalf = firstHalf.Remove(0, firstHalf.LastIndexOf("."));
+                                        firstHalf = firstHalf.Remove(firstHalf.IndexOf(".") + 1);
                                         wildcardAccurateCurrentFile += firstHalf + "*" + secondHalf;
                                     }
 

@@ -23,6 +23,7 @@ namespace ModelSharingChangeManager
             form.BackColor = System.Drawing.SystemColors.Control;
 
             MessageBox.Show(form, Env.Localization.GetText("albl_No_changes_"), Env.Localization.GetText("albl_Show_model_sharing_changes"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            form.Dispose();
         }
 
         #endregion Public methods

@@ -97,6 +97,7 @@ namespace ModelSharingChangeManager
             catch
             {
                 MessageBox.Show(Env.Localization.GetText("albl_Connection_with_Tekla_Structures_failed"), Env.Localization.GetText("albl_Model_Sharing"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return false;
             }
 
             return true;

@@ -13,14 +13,16 @@ namespace SharingChangeManager
 
         public AnalysisModel GetAnalysisModel(string guid)
         {
-            // Unlike the other getters, the result of Select is ignored here, so an unresolved
-            // GUID still returns an object rather than throwing.
             var analysisModel = new AnalysisModel
             {
                 ID = this.currentModel.GetIdentifierByGUID(guid)
             };
 
-            analysisModel.Select();
+            if (!analysisModel.Select())
+            {
+                throw new System.Exception($"Cannot select AnalysisModel {guid}");
+            }
+
             return analysisModel;
         }
 

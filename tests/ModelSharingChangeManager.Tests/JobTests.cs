@@ -363,15 +363,16 @@ namespace ModelSharingChangeManager.Tests
             {
                 model.Objects(Part);
                 model.Changes("SharedObjects.xml", PartAdded);
-                Environment.SetEnvironmentVariable("XS_LANGUAGE", "GERMAN");
+                // The status header and text hold a space and an apostrophe, which the filters must quote.
+                Environment.SetEnvironmentVariable("XS_LANGUAGE", "ITALIAN");
 
                 model.Launch();
                 model.Tick("checkBox4", false);
 
-                Assert.Equal("Änderungen", model.Form.Text);
-                Assert.Equal("Bauteile", model.Find<TabPage>("tabPagePhysicalObjects").Text);
-                Assert.Equal("Zustand", model.Find<DataGridView>("dataGridView1").Columns[0].HeaderText);
-                Assert.Equal(new[] { "Neu|Teil||p1" }, model.Rows("dataGridView1"));
+                Assert.Equal("Modifiche", model.Form.Text);
+                Assert.Equal("Oggetti fisici", model.Find<TabPage>("tabPagePhysicalObjects").Text);
+                Assert.Equal("Stato dell'oggetto", model.Find<DataGridView>("dataGridView1").Columns[0].HeaderText);
+                Assert.Equal(new[] { "Aggiunto con l'importazione|Parte||p1" }, model.Rows("dataGridView1"));
             }
         }
 

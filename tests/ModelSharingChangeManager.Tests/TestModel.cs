@@ -22,10 +22,10 @@ namespace ModelSharingChangeManager.Tests
         public TestModel()
         {
             Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Write(@"xsdir\messages\DotAppsStrings\ObjectTypes.xml", "<Strings><Text Key='DB_PART' enu='Part' deu='Teil'/><Text Key='albl_CastUnit' enu='Cast unit'/></Strings>");
-            Write(@"xsdir\messages\DotAppsStrings\ModelSharingStrings.xml", "<Strings><Text Key='albl_Status' enu='Status' deu='Zustand'/><Text Key='albl_Added_objects' enu='Added' deu='Neu'/>"
-                + "<Text Key='albl_Modified_objects' enu='Modified'/><Text Key='albl_Conflicting_objects' enu='Conflicting'/><Text Key='albl_Physical_objects' enu='Physical objects' deu='Bauteile'/>"
-                + "<Text Key='albl_Show_model_sharing_changes' enu='Sharing changes' deu='Änderungen'/></Strings>");
+            Write(@"xsdir\messages\DotAppsStrings\ObjectTypes.xml", "<Strings><Text Key='DB_PART' enu='Part' ita='Parte'/><Text Key='albl_CastUnit' enu='Cast unit'/></Strings>");
+            Write(@"xsdir\messages\DotAppsStrings\ModelSharingStrings.xml", "<Strings><Text Key='albl_Status' enu='Status' ita=\"Stato dell'oggetto\"/><Text Key='albl_Added_objects' enu='Added' ita=\"Aggiunto con l'importazione\"/>"
+                + "<Text Key='albl_Modified_objects' enu='Modified'/><Text Key='albl_Conflicting_objects' enu='Conflicting'/><Text Key='albl_Physical_objects' enu='Physical objects' ita='Oggetti fisici'/>"
+                + "<Text Key='albl_Show_model_sharing_changes' enu='Sharing changes' ita='Modifiche'/></Strings>");
             Environment.SetEnvironmentVariable("XS_DIR", Path.Combine(Folder, "xsdir"));
             Environment.SetEnvironmentVariable("XS_VERSION", "2026.0");
             Environment.SetEnvironmentVariable("XS_LANGUAGE", "ENGLISH");

@@ -36,7 +36,7 @@ namespace ModelSharingChangeManager.DevelopmentVersionData
                     {
                         if (!line.StartsWith("//") && line != string.Empty)
                         {
-                            if (line.StartsWith("Directory=") && !theseFoldersAreNotShown.Contains(line.Replace("Directory=", string.Empty)))
+                            if (line.StartsWith("Directory=") && !theseFoldersAreNotShown.Contains(line.Replace("Directory=", string.Empty).ToUpper()))
                             {
                                 // Folders are stored upper-case to match the upper-cased paths in
                                 // SortDataFiles. File patterns are kept exactly as written.
