@@ -108,7 +108,7 @@ namespace ModelSharingChangeManager
         /// It replaces the model selection with the objects of all selected rows; with no rows
         /// selected an empty list is passed.
         /// </summary>
-        private void DataGridView1SelectionChanged(object sender, DataGridViewCellMouseEventArgs e)
+        private void DataGridView1CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
 		{
 			ArrayList objects = new ArrayList();
 
@@ -176,7 +176,6 @@ namespace ModelSharingChangeManager
 
 		private void InitializeHelp()
 		{
-            Env env = new Env();
             string fileName = "model_sharing.chm";
 			// Help file lookup order: the localized file first, then the English one, then the
 			// generic help.chm in the English folder. fileName is therefore never empty after this
@@ -265,7 +264,7 @@ namespace ModelSharingChangeManager
 			// Localization runs after binding. The filter call then applies the initial check box
 			// state to every table.
 			Env.Localization.Localize(this);
-            checkBox_CheckedChangedEvent();
+            ApplyCheckBoxFilters();
 
 
             // A tab is removed only when its table is null or empty. A tab whose rows are all
@@ -417,7 +416,7 @@ namespace ModelSharingChangeManager
             this.dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView1.Size = new Size(613, 241);
             this.dataGridView1.TabIndex = 0;
-            this.dataGridView1.CellMouseUp += new DataGridViewCellMouseEventHandler(this.DataGridView1SelectionChanged);
+            this.dataGridView1.CellMouseUp += new DataGridViewCellMouseEventHandler(this.DataGridView1CellMouseUp);
             this.dataGridView1.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.DataGridView1DataBindingComplete);
             // 
             // tabPageDrawings
@@ -431,7 +430,6 @@ namespace ModelSharingChangeManager
             this.tabPageDrawings.TabIndex = 1;
             this.tabPageDrawings.Text = "albl_Drawings";
             this.tabPageDrawings.UseVisualStyleBackColor = true;
-            this.tabPageDrawings.Click += new System.EventHandler(this.tabPage2_Click);
             // 
             // dataGridView2
             // 
@@ -707,7 +705,7 @@ namespace ModelSharingChangeManager
             this.Name = "ChangesForm";
             this.ShowInTaskbar = false;
             this.Text = "albl_Show_model_sharing_changes";
-            this.FormClosing += new FormClosingEventHandler(this.join_FormClosing);
+            this.FormClosing += new FormClosingEventHandler(this.ChangesFormFormClosing);
             this.HelpRequested += new HelpEventHandler(this.ChangesFormHelpRequested);
             this.groupBox1.ResumeLayout(false);
             this.tabControl1.ResumeLayout(false);
@@ -730,13 +728,7 @@ namespace ModelSharingChangeManager
 		}
 
 
-		private void tabPage2_Click(object sender, EventArgs e)
-		{
-
-		}
-
-
-        private void join_FormClosing(object sender, FormClosingEventArgs e)
+        private void ChangesFormFormClosing(object sender, FormClosingEventArgs e)
         {
 
             // Clears temporary model states, such as visibility set through VisibilityHandler. It
@@ -747,30 +739,19 @@ namespace ModelSharingChangeManager
 
         private void checkBox_CheckedChanged(object sender, EventArgs e)
         {
-            checkBox_CheckedChangedEvent();
+            ApplyCheckBoxFilters();
         }
 
-        private void checkBox_CheckedChangedEvent()
+        private void ApplyCheckBoxFilters()
         {
             // Each grid is rebound to its table before filtering, so the filters below act on the
             // same DefaultView the grid shows.
             dataGridView1.DataSource = physicalObjects;
-            DataTable physicalDataTable = (DataTable)dataGridView1.DataSource;
-
             dataGridView2.DataSource = drawings;
-            DataTable drawingsDataTable = (DataTable)dataGridView2.DataSource;
-
             dataGridView3.DataSource = otherObjects;
-            DataTable otherDataTable = (DataTable)dataGridView3.DataSource;
-
             dataGridView4.DataSource = files;
-            DataTable filesDataTable = (DataTable)dataGridView4.DataSource;
-
             dataGridView5.DataSource = environmentData;
-            DataTable environmentDataTable = (DataTable)dataGridView5.DataSource;
-
             dataGridView6.DataSource = optionsData;
-            DataTable optionsTable = (DataTable)dataGridView6.DataSource;
 
             bool showAdded = checkBox1.CheckState == CheckState.Checked;
             bool showModified = checkBox2.CheckState == CheckState.Checked;
@@ -779,22 +760,22 @@ namespace ModelSharingChangeManager
 
             // The status filter must be set before the type filter, because AddTypesToRowFilter
             // ANDs with whatever filter is already on the view.
-            SetRowFilter(physicalDataTable, showAdded, showModified, showConflicting);
+            SetRowFilter(physicalObjects, showAdded, showModified, showConflicting);
             if (showOnlyAssemblies)
             {
                 //add types
-                List<string> tt = new List<string>();
+                List<string> types = new List<string>();
                 // The assemblies-only filter applies to the physical objects tab alone; the other
                 // tabs get only the status filter.
-                tt.Add("DB_ASSEMBLY");  // Assembly
-                tt.Add("albl_CastUnit");  // Assembly
-                AddTypesToRowFilter(physicalDataTable, tt);
+                types.Add("DB_ASSEMBLY");  // Assembly
+                types.Add("albl_CastUnit");  // Assembly
+                AddTypesToRowFilter(physicalObjects, types);
             }
-            SetRowFilter(drawingsDataTable, showAdded, showModified, showConflicting);
-            SetRowFilter(otherDataTable, showAdded, showModified, showConflicting);
-            SetRowFilter(filesDataTable, showAdded, showModified, showConflicting);
-            SetRowFilter(environmentDataTable, showAdded, showModified, showConflicting);
-            SetRowFilter(optionsTable, showAdded, showModified, showConflicting);
+            SetRowFilter(drawings, showAdded, showModified, showConflicting);
+            SetRowFilter(otherObjects, showAdded, showModified, showConflicting);
+            SetRowFilter(files, showAdded, showModified, showConflicting);
+            SetRowFilter(environmentData, showAdded, showModified, showConflicting);
+            SetRowFilter(optionsData, showAdded, showModified, showConflicting);
 
             VisibilityHandler.VisibilityActions(showAdded, showModified, showConflicting, added, modified, modifiedmodified);
         }
@@ -811,29 +792,29 @@ namespace ModelSharingChangeManager
         {
             // A null or empty table keeps whatever filter it already has.
             if (gridTable == null || gridTable.Rows.Count == 0) return;
-            List<string> tt = new List<string>();
+            List<string> statuses = new List<string>();
             if (showAdded)
             {
-                tt.Add("albl_Added_objects");  // Added
+                statuses.Add("albl_Added_objects");  // Added
             }
             if (showModified)
             {
-                tt.Add("albl_Modified_objects");// Modified
-                tt.Add("albl_Deleted_objects");
+                statuses.Add("albl_Modified_objects");// Modified
+                statuses.Add("albl_Deleted_objects");
             }
             if (showConflicting)
             {
-                tt.Add("albl_Conflicting_objects");//Conflicting
-                tt.Add("albl_Deleted_conflicting_objects");//Conflicting deleted
+                statuses.Add("albl_Conflicting_objects");//Conflicting
+                statuses.Add("albl_Deleted_conflicting_objects");//Conflicting deleted
             }
 
-            if (tt.Count == 0)
+            if (statuses.Count == 0)
             {
                 // With no status box ticked the filter still needs a term. An empty RowFilter
                 // would show every row, whereas a status text no row carries shows none.
-                tt.Add("xxx");
+                statuses.Add("xxx");
             }
-            gridTable.DefaultView.RowFilter = GetOrFilter("albl_Status", tt);
+            gridTable.DefaultView.RowFilter = GetOrFilter("albl_Status", statuses);
         }
 
         /// <summary>
@@ -881,6 +862,6 @@ namespace ModelSharingChangeManager
             Actions action = new Actions();
             action.OpenBackupFolder();
         }
-	}
 		#endregion Methods
+	}
 }
