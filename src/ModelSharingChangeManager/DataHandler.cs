@@ -156,8 +156,8 @@ namespace ModelSharingChangeManager
             physicalObjects = new DataTable();
 
             List<string> otherObjectTypes;
-            ObjectTypes.OObjectTypeList(out otherObjectTypes);
-            ObjectTypes.PObjectTypeList(out physicalObjectTypes);
+            ObjectTypes.OtherObjectTypeList(out otherObjectTypes);
+            ObjectTypes.PhysicalObjectTypeList(out physicalObjectTypes);
 
             DataTable objects = dataSet.Tables["Object"];
             if (objects == null)
@@ -312,7 +312,7 @@ namespace ModelSharingChangeManager
 
                         if (!excludedFile)
                         {
-                            foreach (string excludedFile2 in filesNotShownForDevelopmentVersionAttribs)
+                            foreach (string excludedFilePattern in filesNotShownForDevelopmentVersionAttribs)
                             {
                                 try
                                 {
@@ -321,7 +321,7 @@ namespace ModelSharingChangeManager
                                     // against "...*.*" becomes "a\b*.*"; the separator before the
                                     // wildcard is dropped.
                                     string wildcardAccurateCurrentFile = file;
-                                    if (excludedFile2.EndsWith("*.*"))
+                                    if (excludedFilePattern.EndsWith("*.*"))
                                     {
                                         if (file.Contains("\\"))
                                         {
@@ -332,7 +332,7 @@ namespace ModelSharingChangeManager
                                             wildcardAccurateCurrentFile = "*.*";
                                         }
                                     }
-                                    else if (excludedFile2.Contains("*.") && !excludedFile2.Contains(".*."))
+                                    else if (excludedFilePattern.Contains("*.") && !excludedFilePattern.Contains(".*."))
                                     {
                                         // For example, "a\b\c.txt" becomes "a\b*.txt".
                                         string name = file;
@@ -348,7 +348,7 @@ namespace ModelSharingChangeManager
                                         name = name.Remove(0, name.LastIndexOf("."));
                                         wildcardAccurateCurrentFile += "*" + name;
                                     }
-                                    else if (excludedFile2.Contains(".*") && !excludedFile2.Contains(".*."))
+                                    else if (excludedFilePattern.Contains(".*") && !excludedFilePattern.Contains(".*."))
                                     {
                                         // For example, "a\b\c.txt" becomes "a\bc.*".
                                         string name = file;
@@ -362,7 +362,7 @@ namespace ModelSharingChangeManager
                                         name = name.Remove(name.LastIndexOf(".") + 1);
                                         wildcardAccurateCurrentFile += name + "*";
                                     }
-                                    else if (excludedFile2.Contains(".*."))
+                                    else if (excludedFilePattern.Contains(".*."))
                                     {
                                         string firstHalf = file;
                                         wildcardAccurateCurrentFile = string.Empty;
@@ -379,7 +379,7 @@ namespace ModelSharingChangeManager
 
                                     // This is an exact, case-sensitive match against the pattern
                                     // as written in the file.
-                                    if (wildcardAccurateCurrentFile == excludedFile2)
+                                    if (wildcardAccurateCurrentFile == excludedFilePattern)
                                     {
                                         {
                                             excludedFile = true;

@@ -7,7 +7,7 @@ namespace ModelSharingChangeManager
         /// <summary>
         /// Type codes handled as non-physical objects; always returns true.
         /// </summary>
-        public static bool OObjectTypeList(out System.Collections.Generic.List<string> objectTypes)
+        public static bool OtherObjectTypeList(out List<string> objectTypes)
         {
             List<string> newList = new List<string>();
             newList.Add("DB_ANALYSIS_MODEL");
@@ -24,7 +24,7 @@ namespace ModelSharingChangeManager
         /// <summary>
         /// DB_FOREIGN_OBJECT is in both this list and the other-objects list.
         /// </summary>
-        public static bool PObjectTypeList(out List<string> objectTypes)
+        public static bool PhysicalObjectTypeList(out List<string> objectTypes)
         {
             // types to be highlighted/isolated comes from here
             List<string> newList = new List<string>();
