@@ -35,9 +35,8 @@ namespace ModelSharingChangeManager
                 {
                     // A Beam serves only as a carrier for the identifier looked up by GUID. The
                     // report properties are resolved from that identifier.
-                    Beam beam = new Beam();
-                    beam.Identifier = ModelAndProject.CurrentModel.GetIdentifierByGUID(guid);
-                    ModelObject drawing = beam;
+                    Beam drawing = new Beam();
+                    drawing.Identifier = ModelAndProject.CurrentModel.GetIdentifierByGUID(guid);
                     drawing.GetReportProperty("TYPE", ref mark);
                     drawing.GetReportProperty("NAME_BASE", ref name);
                     drawing.GetReportProperty("TITLE", ref title);

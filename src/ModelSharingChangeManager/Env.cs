@@ -73,8 +73,8 @@ namespace ModelSharingChangeManager
         public static bool GetEnvInformation()
         {
             string version = TeklaStructuresInfo.GetCurrentProgramVersion();
-            string[] temp = version.Split(' ');
-            string versionNumber = temp[0];
+            string[] versionParts = version.Split(' ');
+            string versionNumber = versionParts[0];
 
             if (versionNumber == string.Empty)
             {
@@ -83,9 +83,9 @@ namespace ModelSharingChangeManager
 
             // A second token of "Dailybuild", or a first token of "Next", marks a development
             // build. That disables file exclusions.
-            if (temp.Length == 2)
+            if (versionParts.Length == 2)
             {
-                if (temp[1] == "Dailybuild")
+                if (versionParts[1] == "Dailybuild")
                 {
                     DevelopmentVersion = true;
                 }

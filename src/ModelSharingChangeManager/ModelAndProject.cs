@@ -123,15 +123,15 @@ namespace ModelSharingChangeManager
 
             // When both exist, the newer last-write time wins. On an exact tie, ModelImport is
             // used.
-            if (synchFileExists && importFileExist != false)
+            if (synchFileExists && importFileExist)
             {
-                FileInfo fi1 = new FileInfo(synchronizeFile);
-                FileInfo fi2 = new FileInfo(importFile);
+                FileInfo synchFileInfo = new FileInfo(synchronizeFile);
+                FileInfo importFileInfo = new FileInfo(importFile);
 
-                DateTime ft1 = fi1.LastWriteTimeUtc;
-                DateTime ft2 = fi2.LastWriteTimeUtc;
+                DateTime synchWriteTime = synchFileInfo.LastWriteTimeUtc;
+                DateTime importWriteTime = importFileInfo.LastWriteTimeUtc;
 
-                LocalSynchfolder += ft1 > ft2 ? ModelSharingFolderConst : ModelImportFolderConst;
+                LocalSynchfolder += synchWriteTime > importWriteTime ? ModelSharingFolderConst : ModelImportFolderConst;
             }
             else if (synchFileExists || importFileExist)
             {

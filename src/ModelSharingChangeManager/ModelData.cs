@@ -43,7 +43,7 @@ namespace ModelSharingChangeManager
             {
                 // TryGetValue on a key taken from Keys always succeeds, so in practice this only
                 // skips a null key.
-                if (guid is null || !otherObjectsDictionary.TryGetValue(guid, out var stringArray))
+                if (guid is null || !otherObjectsDictionary.TryGetValue(guid, out var typeAndStatus))
                 {
                     continue;
                 }
@@ -53,8 +53,8 @@ namespace ModelSharingChangeManager
                 var isValidModelObject = true;
                 // The value array must hold at least two entries, type first and status second; a
                 // shorter array throws and the item is logged and skipped.
-                var type = stringArray[0];
-                var statusText = stringArray[1];
+                var type = typeAndStatus[0];
+                var statusText = typeAndStatus[1];
 
                 try
                 {
@@ -167,9 +167,9 @@ namespace ModelSharingChangeManager
                         continue;
                     }
 
-                    physicalObjectsDictionary.TryGetValue(guid, out var stringArray);
-                    var type = stringArray[0];
-                    var statusText = stringArray[1];
+                    physicalObjectsDictionary.TryGetValue(guid, out var typeAndStatus);
+                    var type = typeAndStatus[0];
+                    var statusText = typeAndStatus[1];
 
                     // The name from GetModelObject is replaced here; for DB_PART and unknown types
                     // TypeToName gives an empty string, so those rows show no name.
